@@ -1,0 +1,58 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class destruction : MonoBehaviour
+{
+	
+	public float cash;
+	
+	private GameObject display;
+	
+	private GameObject gc;
+	
+	public destruction()
+	{
+		this.cash = 5f;
+	}
+	
+	public virtual void Start()
+	{
+		this.display = GameObject.FindWithTag("Display");
+		this.gc = GameObject.FindWithTag("MainCamera");
+		// This replaces any tag set in the editor, so every prop with this script is tagged
+		// "Smash".
+		base.gameObject.tag = "Smash";
+	}
+	
+	public virtual void Update()
+	{
+	}
+	
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		// The parent must have children named Back, Center and Front, and the one hitting must
+		// have a sound_crash child. On contact the three pieces become solid and fall.
+		if (other.tag == "Player" || other.tag == "Opponent")
+		{
+			((Component)base.transform.parent.FindChild("Back")).collider.isTrigger = false;
+			((Component)base.transform.parent.FindChild("Back")).rigidbody.useGravity = true;
+			((Component)base.transform.parent.FindChild("Center")).collider.isTrigger = false;
+			((Component)base.transform.parent.FindChild("Center")).rigidbody.useGravity = true;
+			((Component)base.transform.parent.FindChild("Front")).collider.isTrigger = false;
+			((Component)base.transform.parent.FindChild("Front")).rigidbody.useGravity = true;
+			((Component)other.transform.FindChild("sound_crash")).audio.Play();
+			// The cheer plays only for the player, and only when none of the three announcer clips
+			// is playing, so the voices never overlap.
+			if (other.tag == "Player" && !((Component)this.gc.transform.FindChild("sound/youwin")).audio.isPlaying && !((Component)this.gc.transform.FindChild("sound/tryagain")).audio.isPlaying && !((Component)this.gc.transform.FindChild("sound/waytogo")).audio.isPlaying)
+			{
+				((Component)this.gc.transform.FindChild("sound/waytogo")).audio.Play();
+			}
+		}
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

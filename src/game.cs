@@ -1,0 +1,154 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public partial class game : MonoBehaviour
+{
+    public GameObject font;
+    public racer player;
+    public racer opponent;
+    public float position;
+    public Transform gui;
+    public bool go;
+    public float time_race;
+    public Texture[] style;
+    float time_deduct;
+    bool completed;
+    float event_;
+    float event_smash_time;
+    float event_chase_time;
+    bool event_close;
+
+    public virtual IEnumerator Start()
+    {
+        PlayerPrefs.SetFloat("iad", 1);
+        optionResponse();
+        
+        // Player engine power grows by 5 per turbo level on a base of 250, so turbo 3 gives 265;
+        // the opponent is fixed at 200.
+        float turbo = PlayerPrefs.GetFloat("turbo");
+        ((class_car_AI) ((Component)opponent).gameObject.GetComponent(typeof(class_car_AI))).power = 200;
+        ((class_car) ((Component)player).gameObject.GetComponent(typeof(class_car))).power = (int)((250 + turbo * 5));
+        // The cash key is cleared at the start of every race.
+        PlayerPrefs.SetFloat("cash", 0);
+        // The style-10 body is only kept while points are at least 20000; otherwise it falls back
+        // to style 9.
+        if (!(PlayerPrefs.GetFloat("points") >= 20000) && (PlayerPrefs.GetFloat("style") == 10))
+        {
+            PlayerPrefs.SetFloat("style", 9);
+        }
+        // Styles below 10 index the texture array and show the body; style 10 hides the body mesh
+        // instead.
+        if (!(PlayerPrefs.GetFloat("style") >= 10))
+        {
+            ((Component)((Component)player).gameObject.transform.FindChild("monster_truck_body")).renderer.material.mainTexture = style[(int)PlayerPrefs.GetFloat("style")];
+            ((Component)((Component)player).gameObject.transform.FindChild("monster_truck_body")).renderer.enabled = true;
+        }
+        else
+        {
+            ((Component)((Component)player).gameObject.transform.FindChild("monster_truck_body")).renderer.enabled = false;
+        }
+        // Range(0, 9) returns 0 to 8, so the opponent never gets style 9 or 10; the loop rerolls
+        // until it differs from the player's style.
+        int random = UnityEngine.Random.Range(0, 9);
+        while (random == PlayerPrefs.GetFloat("style"))
+        {
+            random = UnityEngine.Random.Range(0, 9);
+        }
+        ((Component)((Component)opponent).gameObject.transform.FindChild("monster_truck_bodyAI")).renderer.material.mainTexture = style[random];
+        // Clearing the stored best lap makes each race start without a previous lap time.
+        PlayerPrefs.DeleteKey("player_best_lap");
+        event_ = PlayerPrefs.GetFloat("event");
+        event_smash_time = PlayerPrefs.GetFloat("event_smash_time");
+        event_chase_time = PlayerPrefs.GetFloat("event_chase_time");
+        // In the chase event the opponent is moved two waypoints ahead of its next one, facing the
+        // waypoint after that, for a head start.
+        if (event_ == 2)
+        {
+            // Waits frame by frame until the opponent's next waypoint is assigned, since the move
+            // needs it.
+            while (!((bool) ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next))
+            {
+                yield return new WaitForEndOfFrame();
+            }
+            if ((bool) ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.next)
+            {
+                ((Component)opponent).transform.position = ((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.next).transform.position;
+                ((Component)opponent).transform.LookAt(((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.next.next).transform.position);
+            }
+        }
+        ((Component)transform.FindChild("sound/readygo")).audio.Play();
+        ((Component)transform.FindChild("ready")).renderer.enabled = true;
+        ((Component)transform.FindChild("go")).renderer.enabled = false;
+        // The ready sign shows for 2.6 seconds; go is raised only then, and the go sign stays for
+        // one more second.
+        yield return new WaitForSeconds(2.6f);
+        ((Component)transform.FindChild("ready")).renderer.enabled = false;
+        ((Component)transform.FindChild("go")).renderer.enabled = true;
+        go = true;
+        yield return new WaitForSeconds((float)1);
+        ((Component)transform.FindChild("ready")).renderer.enabled = false;
+        ((Component)transform.FindChild("go")).renderer.enabled = false;
+    }
+
+    /// <summary>
+    /// Puts the player on its previous waypoint and faces it toward the one after it.
+    /// </summary>
+    public virtual void reSpawn()
+    {
+        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous)
+        {
+            ((Component)player).transform.position = ((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous).transform.position;
+        }
+        // The check is on next, but the facing target is reached through previous.next.
+        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next)
+        {
+            ((Component)player).transform.LookAt(((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous.next).transform.position);
+        }
+    }
+
+    /// <summary>
+    /// Moves the player two waypoints behind its current target, faces it one back, and makes that
+    /// one back the new target.
+    /// </summary>
+    public virtual void reSpawnPlayer()
+    {
+        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next)
+        {
+            ((Component)player).transform.position = ((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next.previous.previous).transform.position;
+            ((Component)player).transform.LookAt(((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next.previous).transform.position);
+            ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next = ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next.previous;
+        }
+    }
+
+    /// <summary>
+    /// Same step-back respawn as for the player, applied to the opponent.
+    /// </summary>
+    public virtual void reSpawnOpponent()
+    {
+        if ((bool) ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next)
+        {
+            ((Component)opponent).transform.position = ((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.previous.previous).transform.position;
+            ((Component)opponent).transform.LookAt(((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.previous).transform.position);
+            ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next = ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.previous;
+        }
+    }
+
+    public virtual IEnumerator finish()
+    {
+        ((Component)transform.FindChild("sound/waytogo")).audio.Stop();
+        // Marks the event as closing before the three-second wait and the scene change.
+        event_close = true;
+        yield return new WaitForSeconds((float)3);
+        // Event 0 is a race and goes to the result scene; every other event goes to the ads scene.
+        if (event_ == 0)
+        {
+            Application.LoadLevel("result");
+        }
+        else
+        {
+            Application.LoadLevel("ads");
+        }
+    }
+}
