@@ -50,7 +50,7 @@ public class arrow : MonoBehaviour
             distance = 10000;
             i = 0;
             gos = GameObject.FindGameObjectsWithTag("Smash");
-            for (var _i = 0, _len = gos.Length; _i < _len; _i++, i++)
+            for (int _i = 0, _len = gos.Length; _i < _len; _i++, i++)
             {
                 // Only Smash objects whose collider is still a trigger count as goals.
                 if (gos[i].collider.isTrigger == alo)

@@ -135,6 +135,23 @@ public partial class game : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Applies the saved options as option.cs does; a stored 0 means never set and leaves that
+    /// setting as it is.
+    /// </summary>
+    public virtual void optionResponse()
+    {
+        if (PlayerPrefs.GetFloat("volume") != 0)
+        {
+            AudioListener.volume = (PlayerPrefs.GetFloat("volume") - 1) / 100;
+        }
+        if (PlayerPrefs.GetFloat("ambient") != 0)
+        {
+            float col = PlayerPrefs.GetFloat("ambient") / 50;
+            RenderSettings.ambientLight = new Color(col, col, col, 1);
+        }
+    }
+
     public virtual IEnumerator finish()
     {
         ((Component)transform.FindChild("sound/waytogo")).audio.Stop();
