@@ -87,9 +87,92 @@ public partial class game : MonoBehaviour
         ((Component)transform.FindChild("ready")).renderer.enabled = false;
         ((Component)transform.FindChild("go")).renderer.enabled = true;
         go = true;
+        time_deduct = Time.time;
         yield return new WaitForSeconds((float)1);
         ((Component)transform.FindChild("ready")).renderer.enabled = false;
         ((Component)transform.FindChild("go")).renderer.enabled = false;
+    }
+
+    /// <summary>
+    /// Keeps the race clock and ends the event once: a race at 3 laps, a smash when nothing is left
+    /// to smash or on time, a chase when the opponent is wrecked or on time.
+    /// </summary>
+    public virtual void Update()
+    {
+        if (!go || completed)
+        {
+            return;
+        }
+        time_race = Time.time - time_deduct;
+        if (event_ == 0)
+        {
+            if (player.lap >= 3)
+            {
+                end(true);
+            }
+            else if (opponent.lap >= 3)
+            {
+                end(false);
+            }
+        }
+        if (event_ == 1)
+        {
+            // What is left to smash is what arrow.cs points at: a Smash object still a trigger.
+            bool left = false;
+            foreach (GameObject smash in GameObject.FindGameObjectsWithTag("Smash"))
+            {
+                if (smash.collider && smash.collider.isTrigger)
+                {
+                    left = true;
+                }
+            }
+            if (!left)
+            {
+                end(true);
+            }
+            else if (time_race >= event_smash_time)
+            {
+                end(false);
+            }
+        }
+        if (event_ == 2)
+        {
+            if (opponent.health <= 0)
+            {
+                end(true);
+            }
+            else if (time_race >= event_chase_time)
+            {
+                end(false);
+            }
+        }
+    }
+
+    public virtual void end(bool win)
+    {
+        completed = true;
+        gui.name = "finish";
+        if (win)
+        {
+            ((Component)transform.FindChild("sound/youwin")).audio.Play();
+        }
+        else
+        {
+            ((Component)transform.FindChild("sound/tryagain")).audio.Play();
+        }
+        if (event_ == 0 && !win)
+        {
+            PlayerPrefs.SetInt("gameover", 1);
+        }
+        // A won smash or chase is paid as a won tournament is paid in result.cs.
+        if (event_ != 0 && win)
+        {
+            string kind = event_ == 1 ? "smash" : "chase";
+            PlayerPrefs.SetFloat("cash", PlayerPrefs.GetFloat("point_" + kind));
+            PlayerPrefs.SetFloat("points", PlayerPrefs.GetFloat("points") + PlayerPrefs.GetFloat("point_" + kind));
+            PlayerPrefs.SetFloat(PlayerPrefs.GetString("map") + "_event_" + kind, 2);
+        }
+        StartCoroutine(finish());
     }
 
     /// <summary>
