@@ -43,6 +43,10 @@ public class destruction : MonoBehaviour
 			((Component)base.transform.parent.FindChild("Front")).collider.isTrigger = false;
 			((Component)base.transform.parent.FindChild("Front")).rigidbody.useGravity = true;
 			((Component)other.transform.FindChild("sound_crash")).audio.Play();
+			if (other.tag == "Player")
+			{
+				this.display.SendMessage("GiveMoney", this.cash);
+			}
 			// The cheer plays only for the player, and only when none of the three announcer clips
 			// is playing, so the voices never overlap.
 			if (other.tag == "Player" && !((Component)this.gc.transform.FindChild("sound/youwin")).audio.isPlaying && !((Component)this.gc.transform.FindChild("sound/tryagain")).audio.isPlaying && !((Component)this.gc.transform.FindChild("sound/waytogo")).audio.isPlaying)

@@ -29,6 +29,7 @@ public class iad : MonoBehaviour
     {
         while (true)
         {
+            PlayerPrefs.SetFloat("iad_loaded", created_iad ? 1 : 0);
             yield return new WaitForSeconds(0.1f);
         }
     }

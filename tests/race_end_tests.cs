@@ -37,17 +37,11 @@ public class race_end_tests : scene
         PlayerPrefs.SetFloat("point_smash", 300);
         PlayerPrefs.SetFloat("event_smash_time", 60);
         var scene = Race(1, "map2");
-        var display = new GameObject("display", typeof(money));
-        display.tag = "Display";
-        display.transform.parent = new GameObject("hud").transform;
-        Child(display.transform.parent.gameObject, "text_cash", typeof(GUIText));
-        var prop = new GameObject("prop");
-        foreach (var piece in new[] { "Back", "Center", "Front" })
-            Child(prop, piece, typeof(BoxCollider), typeof(Rigidbody)).collider.isTrigger = true;
-        prop.transform.FindChild("Center").gameObject.AddComponent<destruction>();
+        Display();
+        var prop = Prop(Vector3.zero);
         scene.Run(4);
         Assert.Null(Host.level);
-        prop.transform.FindChild("Center").SendMessage("OnTriggerEnter", scene.player.GetComponent<Collider>());
+        prop.SendMessage("OnTriggerEnter", scene.player.GetComponent<Collider>());
         scene.Run(0.1f);
         Assert.Equal("finish", scene.gui.name);
         Assert.Equal(300f, PlayerPrefs.GetFloat("cash"));

@@ -39,6 +39,29 @@ public abstract class scene
         Host.Mouse(x, y, false);
     }
 
+    /// <summary>A smash prop: Back, Center and Front trigger pieces, destruction on Center.</summary>
+    protected static GameObject Prop(Vector3 position)
+    {
+        var prop = new GameObject("prop");
+        foreach (var piece in new[] { "Back", "Center", "Front" })
+            Child(prop, piece, typeof(BoxCollider), typeof(Rigidbody)).collider.isTrigger = true;
+        prop.transform.position = position;
+        var center = prop.transform.FindChild("Center").gameObject;
+        center.AddComponent<destruction>();
+        return center;
+    }
+
+    /// <summary>The Display with its money counter in place, beside its text_cash.</summary>
+    protected static GameObject Display()
+    {
+        var hud = new GameObject("hud");
+        Child(hud, "text_cash", typeof(GUIText));
+        var display = Child(hud, "display", typeof(money));
+        display.tag = "Display";
+        display.transform.position = new Vector3(0, 2, 0);
+        return display;
+    }
+
     protected static race Race(float eventId, string map = "map1")
     {
         PlayerPrefs.SetFloat("event", eventId);
