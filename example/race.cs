@@ -61,7 +61,7 @@ public class race
         opponent.transform.position = checkpoints[0].transform.position + new Vector3(1, 0, 0);
     }
 
-    racer Car(string name, string tag, System.Type controller, string body)
+    public racer Car(string name, string tag, System.Type controller, string body)
     {
         var car = new GameObject(name, typeof(Rigidbody), typeof(BoxCollider), typeof(AudioSource));
         car.tag = tag;
