@@ -21,7 +21,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
         public Material() { }
@@ -29,7 +29,7 @@ namespace UnityEngine
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out var c) ? c : Color.white;
         public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-        internal Material Copy() { var m = (Material)MemberwiseClone(); return m; }
+        internal Material Copy() { var m = (Material)MemberwiseClone(); m.colors = new Dictionary<string, Color>(colors); return m; }
     }
 
     public class Renderer : Component
