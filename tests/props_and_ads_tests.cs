@@ -76,6 +76,23 @@ public class props_and_ads_tests : scene
     }
 
     [Fact]
+    public void in_a_race_the_arrow_points_at_the_next_checkpoint_and_in_a_chase_at_the_opponent()
+    {
+        foreach (var eventId in new[] { 0, 2 })
+        {
+            Host.Reset();
+            var scene = Race(eventId);
+            var pointer = new GameObject("arrow", typeof(Renderer)).AddComponent<arrow>();
+            pointer.target = scene.player;
+            scene.player.next = scene.checkpoints[2];
+            var goal = eventId == 0 ? scene.checkpoints[2].transform.position : scene.opponent.transform.position;
+            Host.Run(3);
+            Assert.True(Vector3.Angle(pointer.transform.forward, goal) < 2);
+            Assert.Equal(goal.magnitude / 100, pointer.renderer.material.color.r, 2);
+        }
+    }
+
+    [Fact]
     public void a_loaded_banner_moves_the_element_up_during_a_race()
     {
         iad.created = iad.created_iad = false;
