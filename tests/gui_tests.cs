@@ -110,15 +110,21 @@ public class gui_tests : scene
         Assert.Equal(284, image.guiTexture.pixelInset.y);
     }
 
+    static guide Guide()
+    {
+        var go = new GameObject("guide");
+        Sound(go, null, 60);
+        var text = go.AddComponent<guide>();
+        text.textTitle = new GameObject("title", typeof(Text)).GetComponent<Text>();
+        text.textDescription = new GameObject("description", typeof(Text)).GetComponent<Text>();
+        return text;
+    }
+
     [Fact]
     public void touched_images_pause_activate_save_message_browse_load_and_sound()
     {
         PlayerPrefs.SetFloat("event", 1);
-        var guide = new GameObject("guide");
-        Sound(guide, null, 60);
-        var text = guide.AddComponent<guide>();
-        text.textTitle = new GameObject("title", typeof(Text)).GetComponent<Text>();
-        text.textDescription = new GameObject("description", typeof(Text)).GetComponent<Text>();
+        var guide = Guide().gameObject;
         var root = new GameObject("ui");
         var pause = Image(Child(root, "pause"), new Texture(256, 128));
         pause.clickActivate = "paused";
@@ -172,11 +178,8 @@ public class gui_tests : scene
         var title = new GameObject("title", typeof(GUIText)).AddComponent<describe>();
         title.title = true;
         var cash = new GameObject("cash", typeof(TextMesh)).AddComponent<endgame>();
-        var guide = new GameObject("guide");
-        Sound(guide, null, 60);
-        var text = guide.AddComponent<guide>();
-        text.textTitle = new GameObject("t", typeof(Text)).GetComponent<Text>();
-        text.textDescription = new GameObject("d", typeof(Text)).GetComponent<Text>();
+        var text = Guide();
+        var guide = text.gameObject;
         new GameObject("loading").AddComponent<Loading>();
         Host.Frame();
         Assert.Equal(new[] { "3", "0", "5" }, Host.drawn.Select(d => d.texture.name));

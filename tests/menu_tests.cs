@@ -136,14 +136,10 @@ public class menu_tests : scene
     {
         PlayerPrefs.SetFloat("points", 500);
         PlayerPrefs.SetFloat("hud", 1);
-        var go = new GameObject("garage", typeof(AudioSource));
-        var proceed = new GameObject("proceed");
-        var checkout = Child(proceed, "checkout");
-        var reset = Child(proceed, "reset");
-        var shop = go.AddComponent<garage>();
-        shop.textMoney = new GameObject("money", typeof(GUIText));
-        shop.proceed = proceed;
-        shop.unlock = new GameObject("unlock");
+        var shop = Garage();
+        var go = shop.gameObject;
+        var checkout = shop.proceed.transform.FindChild("checkout").gameObject;
+        var reset = shop.proceed.transform.FindChild("reset").gameObject;
         Host.Frame();
         Assert.False(shop.unlock.activeSelf);
         PlayerPrefs.SetFloat("turbo", 3);

@@ -39,6 +39,19 @@ public abstract class scene
         Host.Mouse(x, y, false);
     }
 
+    /// <summary>The garage with its money text, checkout and reset under proceed, and unlock sign.</summary>
+    protected static garage Garage()
+    {
+        var proceed = new GameObject("proceed");
+        Child(proceed, "checkout");
+        Child(proceed, "reset");
+        var shop = new GameObject("garage", typeof(AudioSource)).AddComponent<garage>();
+        shop.textMoney = new GameObject("money", typeof(GUIText));
+        shop.proceed = proceed;
+        shop.unlock = new GameObject("unlock");
+        return shop;
+    }
+
     /// <summary>A smash prop: Back, Center and Front trigger pieces, destruction on Center.</summary>
     protected static GameObject Prop(Vector3 position)
     {
