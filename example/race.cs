@@ -94,6 +94,7 @@ public class race
     {
         foreach (var pair in wheels)
         {
+            if (!pair.Key) continue; // the scene ended with a level load
             var car = pair.Key.transform;
             var w = pair.Value;
             float pace = w[0].brakeTorque > 0 ? 0 : (w[0].motorTorque + w[1].motorTorque) / 2;

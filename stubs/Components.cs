@@ -249,10 +249,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // The art is not here: each path gives one blank placeholder object named after it.
+        // The art is not here: each path gives one blank placeholder object named, as a loaded
+        // asset is, after the path's last part.
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (!Host.resources.TryGetValue(path, out var go)) Host.resources[path] = go = new GameObject(path, false);
+            if (!Host.resources.TryGetValue(path, out var go)) Host.resources[path] = go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), false);
             return go;
         }
     }

@@ -63,9 +63,10 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate;
-        // There are no scenes to load: the level asked for is recorded for the host.
-        public static void LoadLevel(string name) { Host.levels.Add(name); }
-        public static void LoadLevel(int index) { Host.levels.Add(index.ToString()); }
+        // There are no scenes to load: the level asked for is recorded for the host, and the scene
+        // ends at the end of the frame.
+        public static void LoadLevel(string name) { Host.levels.Add(name); Host.loading = true; }
+        public static void LoadLevel(int index) { LoadLevel(index.ToString()); }
         public static void OpenURL(string url) { Host.urls.Add(url); }
     }
 
@@ -97,6 +98,7 @@ namespace UnityEngine
         internal static Dictionary<string, GameObject> resources = new Dictionary<string, GameObject>();
         static List<Routine> routines = new List<Routine>();
         static int frame;
+        internal static bool loading;
 
         /// <summary>Levels asked for with Application.LoadLevel, in order.</summary>
         public static readonly List<string> levels = new List<string>();
@@ -112,7 +114,7 @@ namespace UnityEngine
         /// <summary>Clears the scene, time, prefs, inputs and records between runs.</summary>
         public static void Reset(int seed = 0)
         {
-            objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); keptOnLoad.Clear(); resources.Clear(); routines.Clear();
+            objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); keptOnLoad.Clear(); resources.Clear(); routines.Clear(); loading = false;
             levels.Clear(); urls.Clear(); drawn.Clear(); errors.Clear();
             PlayerPrefs.DeleteAll();
             Input.axes.Clear(); Input.touches = new Touch[0]; Input.acceleration = Vector3.zero; Input.mouseHeld = Input.mouseDown = false;
@@ -225,6 +227,10 @@ namespace UnityEngine
             Resume(r => r.endOfFrame);
             foreach (var o in destroyQueue.ToList()) Remove(o);
             destroyQueue.Clear();
+            // A level load ends the scene: every object goes but those kept with DontDestroyOnLoad.
+            if (loading)
+                foreach (var go in objects.Where(g => g.transform.parent == null && !keptOnLoad.Overlaps(g.components.Append<Object>(g))).ToList()) Remove(go);
+            loading = false;
             Input.mouseDown = false;
         }
 

@@ -19,7 +19,7 @@ public class gui_tests : scene
     public void buttons_sit_on_screen_edges_set_tags_pay_and_load_after_their_sound()
     {
         MainCamera();
-        PlayerPrefs.SetFloat("points", 150);
+        PlayerPrefs.SetFloat("points", 950);
         var edge = Button(0, 0);
         edge.transform.localScale = new Vector3(2, 1, 1);
         edge.positionLeft = edge.positionTop = true;
@@ -31,7 +31,7 @@ public class gui_tests : scene
         pay.onClickTagStr = "map";
         pay.onClickTagStrId = "map2";
         pay.onClickPassingTag = "points";
-        pay.onClickPassingValue = 100;
+        pay.onClickPassingValue = 300;
         pay.onClickLoad = "Loading";
         var dear = Button(3, 0);
         dear.onClickTag = "event";
@@ -41,8 +41,6 @@ public class gui_tests : scene
         var links = Button(-3, 0);
         links.onClickURL = "example.org";
         links.onClickFB = "page";
-        var wipe = Button(0, 3);
-        wipe.debugDeleteSave = true;
         Host.Frame();
         Assert.Equal(-7.375f, edge.transform.position.x, 3);
         Assert.Equal(4.5f, edge.transform.position.y, 3);
@@ -50,18 +48,24 @@ public class gui_tests : scene
         Click(568 + 192, 320);
         Assert.Equal(new[] { "buy" }, dear.GetComponent<Animator>().triggers);
         Assert.Equal(0f, PlayerPrefs.GetFloat("event"));
+        Click(568 - 192, 320);
+        Assert.Equal(new[] { "http://example.org", "fb://page" }, Host.urls);
         Click(568, 320);
         Assert.Equal(1f, PlayerPrefs.GetFloat("event"));
         Assert.Equal("map2", PlayerPrefs.GetString("map"));
         Assert.True(pay.audio.isPlaying);
         Assert.Null(Host.level);
-        Host.Run(0.45f);
-        Assert.Equal("Loading", Host.level);
-        Assert.Equal(50f, PlayerPrefs.GetFloat("points"));
+        Host.Run(1);
+        // The load ends the scene, so the listener pays once.
+        Assert.Equal(new[] { "Loading" }, Host.levels);
+        Assert.Equal(650f, PlayerPrefs.GetFloat("points"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("tournament0badge"));
-        Click(568 - 192, 320);
-        Assert.Equal(new[] { "http://example.org", "fb://page" }, Host.urls);
-        Click(568, 320 + 192);
+        Assert.False(pay);
+
+        MainCamera();
+        Button(0, 0).debugDeleteSave = true;
+        Host.Frame();
+        Click(568, 320);
         Assert.Equal(0f, PlayerPrefs.GetFloat("event"));
         Assert.Equal("menu", Host.level);
     }
@@ -131,28 +135,27 @@ public class gui_tests : scene
         pause.clickPause = true;
         pause.clickSaveTag = "parts";
         pause.clickSaveId = 3;
-        pause.clickMessage = "OnGuide";
-        pause.clickMessageTarget = guide;
         pause.clickBrowse = "http://example.org";
-        pause.clickLevel = 2;
         pause.audioClick = new AudioClip(1);
         Host.Frame();
         Touch(568, 320);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal("paused", root.name);
         Assert.Equal(3f, PlayerPrefs.GetFloat("parts"));
-        Assert.Equal(new[] { "Loading", "2" }, Host.levels);
         Assert.Equal(new[] { "http://example.org" }, Host.urls);
         Assert.True(pause.audio.isPlaying);
 
         var play = Image(new GameObject("play"), new Texture(256, 128));
         play.clickActivate = "race";
         play.clickUnPause = true;
+        play.clickMessage = "OnGuide";
+        play.clickMessageTarget = guide;
+        play.clickLevel = 2;
         play.clickLevelText = "map1";
         Host.Frame();
         Touch(568, 320);
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal("map1", Host.level);
+        Assert.Equal(new[] { "Loading", "2", "map1" }, Host.levels);
     }
 
     [Fact]
@@ -180,7 +183,6 @@ public class gui_tests : scene
         var cash = new GameObject("cash", typeof(TextMesh)).AddComponent<endgame>();
         var text = Guide();
         var guide = text.gameObject;
-        new GameObject("loading").AddComponent<Loading>();
         Host.Frame();
         Assert.Equal(new[] { "3", "0", "5" }, Host.drawn.Select(d => d.texture.name));
         Assert.Equal(new Rect(409.6f, 0, 204.8f, 409.6f), Host.drawn[2].rect);
@@ -197,11 +199,18 @@ public class gui_tests : scene
         PlayerPrefs.SetFloat("points", 7);
         root.name = "menu";
         Host.Run(2);
-        Assert.Equal("map5", Host.level);
         Assert.Equal(new Rect(1136 - 204.8f, 0, 204.8f, 409.6f), Host.drawn.Single().rect);
         Assert.False(font.guiText.enabled);
         guide.SendMessage("OnGuide");
+        Host.Frame();
         Assert.Equal("Loading", Host.level);
+
+        // The loading scene loads the saved map after a second.
+        new GameObject("loading").AddComponent<Loading>();
+        Host.Run(0.9f);
+        Assert.Equal("Loading", Host.level);
+        Host.Run(0.2f);
+        Assert.Equal("map5", Host.level);
     }
 
     [Fact]

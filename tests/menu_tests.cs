@@ -35,6 +35,7 @@ public class menu_tests : scene
         Assert.NotEqual("", Slot(board, "8"));
         board.SendMessage("OnResult");
         Assert.Equal("Loading", Host.level);
+        Host.Frame();
         board = Result();
         Assert.Equal("semi final", board.info.text);
         Assert.Equal("player", Slot(board, "quarter1"));
@@ -193,21 +194,31 @@ public class menu_tests : scene
         var parts = truck.AddComponent<class_upgrade>();
         parts.resource = new[] { "wheel", "wheel" };
         parts.resourceId = new[] { 1f, 2f };
+        PlayerPrefs.SetFloat("turbo", 2);
+        var engine = Child(garage, "engine").AddComponent<class_upgrade>();
+        engine.resource = new[] { "turbo", "turbo" };
+        engine.resourceId = new[] { 1f, 2f };
+        engine.resourceName = new[] { "upgrades/turbo1", "upgrades/turbo2" };
         Host.Frame();
         Assert.Same(look.style[3], truck.renderer.material.mainTexture);
         Assert.False(dino.activeSelf);
         Assert.True(hud.renderer.enabled && !turret.renderer.enabled);
         Assert.NotNull(truck.transform.FindChild("wheel2(Clone)"));
         Assert.Null(truck.transform.FindChild("wheel1(Clone)"));
+        engine.install();
+        Assert.Single(engine.transform.Cast<Transform>());
 
         PlayerPrefs.SetFloat("style", 10);
         PlayerPrefs.SetFloat("wheel", 1);
+        PlayerPrefs.SetFloat("turbo", 1);
         truck.SendMessage("install");
+        engine.SendMessage("install");
         Host.Run(0.2f);
         Assert.Equal(Vector3.zero, truck.transform.localScale);
         Assert.True(dino.activeSelf);
         Assert.NotNull(truck.transform.FindChild("wheel1(Clone)"));
         Assert.Null(truck.transform.FindChild("wheel2(Clone)"));
+        Assert.Equal("turbo1(Clone)", engine.transform.Cast<Transform>().Single().name);
     }
 
     [Fact]

@@ -97,7 +97,7 @@ public class props_and_ads_tests : scene
     {
         iad.created = iad.created_iad = false;
         var ads = new GameObject("iad", typeof(iad));
-        Race(0);
+        var scene = Race(0);
         var element = new GameObject("element", typeof(GUITexture));
         element.guiTexture.texture = new Texture(256, 128);
         element.AddComponent<class_texture>();
@@ -113,5 +113,15 @@ public class props_and_ads_tests : scene
         Assert.Equal(-8, element.GetComponent<class_texture>().offsetIpad.y);
         Assert.True(ads);
         Assert.False(copy);
+
+        // The level load ends the scene but the one copy kept with DontDestroyOnLoad.
+        scene.game.SendMessage("finish");
+        Host.Run(3.1f);
+        Assert.Equal("result", Host.level);
+        Assert.False(scene.game || element);
+        Assert.True(ads);
+        PlayerPrefs.DeleteKey("iad_loaded");
+        Host.Run(0.2f);
+        Assert.Equal(1f, PlayerPrefs.GetFloat("iad_loaded"));
     }
 }
