@@ -123,7 +123,7 @@ if (Button(ict.position, Screen.width * 0.6f, Screen.height * 0.7f, Screen.width
 wheelrr.motorTorque = -speed;
 wheelrl.motorTorque = -speed;
 }
-if (Button(ict.position, 0, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
+if (Button(ict.position, 0, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
 wheelfr.steerAngle = touchSteer * -turning;
 wheelfl.steerAngle = touchSteer * -turning;
 wheelrr.steerAngle = touchSteer * turning / 2;
@@ -133,7 +133,7 @@ touchSteer += 0.05f;
 }
 touchBool = true;
 }
-if (Button(ict.position, Screen.width * 0.2f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
+if (Button(ict.position, Screen.width * 0.2f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
 wheelfr.steerAngle = touchSteer * turning;
 wheelfl.steerAngle = touchSteer * turning;
 wheelrr.steerAngle = touchSteer * -turning / 2;

@@ -107,6 +107,13 @@ public class race_tests : scene
         Host.SetTouches(new Touch(new Vector2(1000, 50), TouchPhase.Stationary));
         Host.Run(0.6f);
         Assert.Equal(20, car.wheelrr.motorTorque);
+        // The mirrored steering zones give way to the tilt too.
+        foreach (var x in new[] { 100, 300 })
+        {
+            Host.SetTouches(new Touch(new Vector2(x, 50), TouchPhase.Stationary));
+            Host.Frame();
+            Assert.Equal(-10, car.wheelfr.steerAngle, 3);
+        }
     }
 
     [Fact]
@@ -139,6 +146,7 @@ public class race_tests : scene
     [Fact]
     public void in_a_chase_the_opponent_steers_at_the_player_half_the_time()
     {
+        PlayerPrefs.SetFloat("event_chase_time", 60);
         var scene = Race(2);
         var ai = scene.opponent.GetComponent<class_car_AI>();
         scene.opponent.next = scene.checkpoints[1];
