@@ -136,6 +136,11 @@ public class class_slider : MonoBehaviour
         if (!Input.GetMouseButton(0) && hold)
         {
             hold = false;
+            // The release saves too: at a tiny time scale the next save tick may come long after.
+            if (!String.IsNullOrEmpty(saveTag))
+            {
+                PlayerPrefs.SetFloat(saveTag, (Mathf.Clamp(positionPercent, 1, 100)));
+            }
         }
         if (timeScale)
         {

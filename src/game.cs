@@ -184,8 +184,7 @@ public partial class game : MonoBehaviour
         {
             ((Component)player).transform.position = ((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous).transform.position;
         }
-        // The check is on next, but the facing target is reached through previous.next.
-        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next)
+        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous)
         {
             ((Component)player).transform.LookAt(((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous.next).transform.position);
         }

@@ -52,9 +52,8 @@ public class respawn : MonoBehaviour
 				transform.position = (((GetComponent(typeof(racer)) as racer)).previous).transform.position;
 			}
 
-			if (((GetComponent(typeof(racer)) as racer)).next != null)
+			if (((GetComponent(typeof(racer)) as racer)).previous != null)
 			{
-				// Uses previous.next, which throws if previous is still null.
 				transform.LookAt((((GetComponent(typeof(racer)) as racer)).previous.next).transform.position);
 			}
 

@@ -91,13 +91,13 @@ public class result : MonoBehaviour {
         player_6 = new string[] {"heidi", "mark", "joe", "jerry", "oliver", "brian", "jeff", "graham", "simon", "justin"};
         player_7 = new string[] {"valerie", "jimmy", "javier", "perry", "thomas", "craig", "zach", "adam", "steve", "william"};
         player_8 = new string[] {"phil", "ray", "patrick", "steward", "steven", "brad", "matt", "dan", "tom", "kid"};
-        PlayerPrefs.SetString("player_2",player_2[Random.Range(0, 10 - 1)]);
-        PlayerPrefs.SetString("player_3",player_3[Random.Range(0, 10 - 1)]);
-        PlayerPrefs.SetString("player_4",player_4[Random.Range(0, 10 - 1)]);
-        PlayerPrefs.SetString("player_5",player_5[Random.Range(0, 10 - 1)]);
-        PlayerPrefs.SetString("player_6",player_6[Random.Range(0, 10 - 1)]);
-        PlayerPrefs.SetString("player_7",player_7[Random.Range(0, 10 - 1)]);
-        PlayerPrefs.SetString("player_8",player_8[Random.Range(0, 10 - 1)]);
+        PlayerPrefs.SetString("player_2",player_2[Random.Range(0, 10)]);
+        PlayerPrefs.SetString("player_3",player_3[Random.Range(0, 10)]);
+        PlayerPrefs.SetString("player_4",player_4[Random.Range(0, 10)]);
+        PlayerPrefs.SetString("player_5",player_5[Random.Range(0, 10)]);
+        PlayerPrefs.SetString("player_6",player_6[Random.Range(0, 10)]);
+        PlayerPrefs.SetString("player_7",player_7[Random.Range(0, 10)]);
+        PlayerPrefs.SetString("player_8",player_8[Random.Range(0, 10)]);
     }
     /// <summary>
     /// Slot 1 is always the player. Slots 1 to 8 are the only ones used, and the result keys store

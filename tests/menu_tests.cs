@@ -294,6 +294,14 @@ public class menu_tests : scene
         Host.Mouse(100, 320, false);
         Host.Frame();
         Assert.Equal(1, thumb.transform.position.x, 3);
+        // Near the low end time almost stops, so the release comes before the next save tick.
+        Host.Mouse(632, 320, true);
+        Host.Frame();
+        Host.Mouse(446, 320, true);
+        Host.Run(0.5f);
+        Host.Mouse(446, 320, false);
+        Host.Frame();
+        Assert.Equal(2f, PlayerPrefs.GetFloat("volume"));
     }
 
     [Fact]
