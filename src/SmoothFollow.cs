@@ -39,7 +39,7 @@ public class SmoothFollow : MonoBehaviour
         // yaw, then its height is replaced by the damped value.
         transform.position = target.position;
         transform.position -= ((currentRotation * Vector3.forward) * distance);
-        transform.position = new Vector3(transform.position.x, (float)currentHeight, transform.position.z);
+        transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
         transform.LookAt(target);
     }
 

@@ -27,10 +27,9 @@ public class arrow : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        var alo = true;
         bool active;
         GameObject closest;
-        float temp;
+        float playerDistance;
         int i;
         GameObject[] gos;
         if (@event == 0 && target.next)
@@ -48,17 +47,16 @@ public class arrow : MonoBehaviour
             // Starting at 10000 means Smash objects farther than that from the player are never
             // chosen.
             distance = 10000;
-            i = 0;
             gos = GameObject.FindGameObjectsWithTag("Smash");
-            for (int _i = 0, _len = gos.Length; _i < _len; _i++, i++)
+            for (i = 0; i < gos.Length; i++)
             {
                 // Only Smash objects whose collider is still a trigger count as goals.
-                if (gos[i].collider.isTrigger == alo)
+                if (gos[i].collider.isTrigger)
                 {
-                    temp = Vector3.Distance(gos[i].transform.position, player.transform.position);
-                    if (temp < distance)
+                    playerDistance = Vector3.Distance(gos[i].transform.position, player.transform.position);
+                    if (playerDistance < distance)
                     {
-                        distance = temp;
+                        distance = playerDistance;
                         closest = gos[i];
                         active = true;
                     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class class_checkbox : MonoBehaviour {
@@ -18,7 +17,7 @@ public virtual void  Start (){
 // The key is another saved string plus a suffix, so the same checkbox can store a separate setting
 // per saved choice.
 if (!string.IsNullOrEmpty(idSaved)) {
-id = RuntimeServices.op_Addition(PlayerPrefs.GetString(idSaved), idSavedAppend);
+id = PlayerPrefs.GetString(idSaved) + idSavedAppend;
 }
 // A stored 0 means never set. 2 is on and 1 is off, so the default is written on first use.
 if (PlayerPrefs.GetFloat(id) == 0) {
@@ -30,21 +29,21 @@ PlayerPrefs.SetFloat(id, 1);
 }
 }
 if (PlayerPrefs.GetFloat(id) == 2) {
-((Renderer)this.renderer).material.mainTexture = textureOn;
+this.renderer.material.mainTexture = textureOn;
 }
 else {
-((Renderer)this.renderer).material.mainTexture = textureOff;
+this.renderer.material.mainTexture = textureOff;
 }
 }
 public virtual void  Update (){
 // Each press on the box flips the stored value and the texture together.
 if (Input.GetMouseButtonDown(0) && enable && ButtonTouch(Input.mousePosition)) {
 if (PlayerPrefs.GetFloat(id) == 2) {
-((Renderer)this.renderer).material.mainTexture = textureOff;
+this.renderer.material.mainTexture = textureOff;
 PlayerPrefs.SetFloat(id, 1);
 }
 else {
-((Renderer)this.renderer).material.mainTexture = textureOn;
+this.renderer.material.mainTexture = textureOn;
 PlayerPrefs.SetFloat(id, 2);
 }
 }

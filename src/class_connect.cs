@@ -10,8 +10,8 @@ public virtual void  Start (){
 // The line is created once with two vertices. Update moves the ends every frame, and target must
 // be assigned.
 LineRenderer lineRenderer = (LineRenderer)this.gameObject.AddComponent(typeof(LineRenderer));
-((Renderer)lineRenderer).material = new Material(Shader.Find("Unlit/Transparent"));
-((Renderer)lineRenderer).material.mainTexture = texture;
+lineRenderer.material = new Material(Shader.Find("Unlit/Transparent"));
+lineRenderer.material.mainTexture = texture;
 lineRenderer.SetWidth(size, size);
 lineRenderer.SetVertexCount(lengthOfLineRenderer);
 }

@@ -13,16 +13,11 @@ public virtual System.Collections.IEnumerator  Start (){
 position = this.transform.position;
 scale = this.transform.localScale;
 while (true) {
-float temp = Mathf.Clamp(PlayerPrefs.GetFloat(tagId), 0, max) / max * scale.x;
-float tempFlt;
-Vector3 temp2 = this.transform.localScale;
-this.transform.localScale = temp2 = new Vector3(tempFlt = temp, temp2.y, temp2.z);
+float width = Mathf.Clamp(PlayerPrefs.GetFloat(tagId), 0, max) / max * scale.x;
+this.transform.localScale = new Vector3(width, this.transform.localScale.y, this.transform.localScale.z);
 // The left edge stays where it started. With width 4, max 100 and value 25, the bar becomes 1 wide
 // and its centre moves 1.5 left.
-float temp3 = position.x - scale.x / 2 + this.transform.localScale.x / 2;
-float tempFlt2;
-Vector3 temp4 = this.transform.position;
-this.transform.position = new Vector3(tempFlt2 = temp3, temp4.y, temp4.z);
+this.transform.position = new Vector3(position.x - scale.x / 2 + this.transform.localScale.x / 2, this.transform.position.y, this.transform.position.z);
 yield return new WaitForSeconds(1);
 }
 }

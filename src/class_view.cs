@@ -23,16 +23,16 @@ public class class_view : MonoBehaviour
 		{
 			// This is height divided by width. A 1136x640 screen gives 0.56, which is below 0.6,
 			// so iPhone5 is used. At 0.8 or more the size is left as it is.
-			float num = (float)Screen.height * 1f / ((float)Screen.width * 1f);
-			if (!(num >= 0.6f))
+			float ratio = (float)Screen.height / Screen.width;
+			if (!(ratio >= 0.6f))
 			{
 				base.camera.orthographicSize = this.iPhone5;
 			}
-			else if (!(num >= 0.7f))
+			else if (!(ratio >= 0.7f))
 			{
 				base.camera.orthographicSize = this.iPhone4;
 			}
-			else if (!(num >= 0.8f))
+			else if (!(ratio >= 0.8f))
 			{
 				base.camera.orthographicSize = this.iPad;
 			}

@@ -64,12 +64,10 @@ public class respawn : MonoBehaviour
 
 	public virtual IEnumerator appear()
 	{
-		bool a = true;
-
 		// Toggles the body renderer 20 times at 0.1 s steps, so the car blinks for two seconds.
 		for (int i = 0; i < 20; i++)
 		{
-			if ((body.renderer.enabled == a))
+			if (body.renderer.enabled)
 			{
 				body.renderer.enabled = false;
 			}
