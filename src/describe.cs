@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -26,56 +25,56 @@ public class describe : MonoBehaviour
 	{
 		// A missing key reads as 0. That matches no title, so the text keeps whatever it had
 		// before.
-		float @float = PlayerPrefs.GetFloat("badge");
+		float badge = PlayerPrefs.GetFloat("badge");
 		if (this.title)
 		{
 			// These are exact comparisons, so a value such as 2.5 shows no title.
-			if ((double)@float == (double)1)
+			if (badge == 1)
 			{
 				base.guiText.text = "monster truck challenge";
 			}
-			if ((double)@float == (double)2)
+			if (badge == 2)
 			{
 				base.guiText.text = "evolution tournament";
 			}
-			if ((double)@float == (double)3)
+			if (badge == 3)
 			{
 				base.guiText.text = "perak tournament";
 			}
-			if ((double)@float == (double)4)
+			if (badge == 4)
 			{
 				base.guiText.text = "sunshine tournament";
 			}
-			if ((double)@float == (double)5)
+			if (badge == 5)
 			{
 				base.guiText.text = "demolition tournament";
 			}
-			if ((double)@float == (double)6)
+			if (badge == 6)
 			{
 				base.guiText.text = "trophy tournament";
 			}
-			if ((double)@float == (double)7)
+			if (badge == 7)
 			{
 				base.guiText.text = "america monster truck";
 			}
-			if ((double)@float == (double)8)
+			if (badge == 8)
 			{
 				base.guiText.text = "red bull championship";
 			}
-			if ((double)@float == (double)9)
+			if (badge == 9)
 			{
 				base.guiText.text = "hot rhino championship";
 			}
-			if ((double)@float == (double)10)
+			if (badge == 10)
 			{
 				base.guiText.text = "monster truck madness";
 			}
 		}
 		// A description exists only for badge 1. If both title and desc are set, this runs last
 		// and replaces the title.
-		if (this.desc && (double)@float == (double)1)
+		if (this.desc && badge == 1)
 		{
-			base.guiText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("burn your engine and show off your madness at this asian\nchallenge, malaysia truly asia. \n\n", "location : malaysia\n"), "difficulty : normal");
+			base.guiText.text = "burn your engine and show off your madness at this asian\nchallenge, malaysia truly asia. \n\n" + "location : malaysia\n" + "difficulty : normal";
 		}
 	}
 	

@@ -52,7 +52,7 @@ public class @event : MonoBehaviour
 		}
 		yield return new WaitForEndOfFrame();
 		// Event 1 removes this opponent. This check runs after the first frame has ended.
-		if ((double)PlayerPrefs.GetFloat("event") == (double)1 && this.opponent)
+		if (PlayerPrefs.GetFloat("event") == 1 && this.opponent)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
