@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -36,22 +35,22 @@ public class destruction : MonoBehaviour
 		// have a sound_crash child. On contact the three pieces become solid and fall.
 		if (other.tag == "Player" || other.tag == "Opponent")
 		{
-			((Component)base.transform.parent.FindChild("Back")).collider.isTrigger = false;
-			((Component)base.transform.parent.FindChild("Back")).rigidbody.useGravity = true;
-			((Component)base.transform.parent.FindChild("Center")).collider.isTrigger = false;
-			((Component)base.transform.parent.FindChild("Center")).rigidbody.useGravity = true;
-			((Component)base.transform.parent.FindChild("Front")).collider.isTrigger = false;
-			((Component)base.transform.parent.FindChild("Front")).rigidbody.useGravity = true;
-			((Component)other.transform.FindChild("sound_crash")).audio.Play();
+			base.transform.parent.FindChild("Back").collider.isTrigger = false;
+			base.transform.parent.FindChild("Back").rigidbody.useGravity = true;
+			base.transform.parent.FindChild("Center").collider.isTrigger = false;
+			base.transform.parent.FindChild("Center").rigidbody.useGravity = true;
+			base.transform.parent.FindChild("Front").collider.isTrigger = false;
+			base.transform.parent.FindChild("Front").rigidbody.useGravity = true;
+			other.transform.FindChild("sound_crash").audio.Play();
 			if (other.tag == "Player")
 			{
 				this.display.SendMessage("GiveMoney", this.cash);
 			}
 			// The cheer plays only for the player, and only when none of the three announcer clips
 			// is playing, so the voices never overlap.
-			if (other.tag == "Player" && !((Component)this.gc.transform.FindChild("sound/youwin")).audio.isPlaying && !((Component)this.gc.transform.FindChild("sound/tryagain")).audio.isPlaying && !((Component)this.gc.transform.FindChild("sound/waytogo")).audio.isPlaying)
+			if (other.tag == "Player" && !this.gc.transform.FindChild("sound/youwin").audio.isPlaying && !this.gc.transform.FindChild("sound/tryagain").audio.isPlaying && !this.gc.transform.FindChild("sound/waytogo").audio.isPlaying)
 			{
-				((Component)this.gc.transform.FindChild("sound/waytogo")).audio.Play();
+				this.gc.transform.FindChild("sound/waytogo").audio.Play();
 			}
 		}
 	}

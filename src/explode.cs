@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -26,26 +25,20 @@ public class explode : MonoBehaviour
 		if (other.gameObject.tag == "Player" || other.gameObject.tag == "Opponent")
 		{
 			Collider[] colliders = Physics.OverlapSphere(base.transform.position, this.radius);
-			int i = 0;
-			Collider[] array = colliders;
-			int length = array.Length;
-			while (i < length)
+			foreach (Collider collider in colliders)
 			{
-				Collider collider = array[i];
 				// Skips entries whose object has already been destroyed.
-				if (!((UnityEngine.Object)collider))
+				if (!collider)
 				{
-					i++;
 					continue;
 				}
-				if (((UnityEngine.Object)collider.rigidbody && !(collider.gameObject.tag == "Player")))
+				if (collider.rigidbody && !(collider.gameObject.tag == "Player"))
 				{
 					// Turns off kinematic so the force takes effect. The 3 lifts the push upward.
 					collider.rigidbody.isKinematic = false;
 					collider.rigidbody.AddExplosionForce(this.power, base.transform.position, this.radius, 3f);
-					((Component)this).audio.Play();
+					base.audio.Play();
 				}
-				i++;
 			}
 			// Waits two seconds before removing itself, so the sound can finish. A new trigger in
 			// that time runs the blast again.

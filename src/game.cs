@@ -28,8 +28,8 @@ public partial class game : MonoBehaviour
         // Player engine power grows by 5 per turbo level on a base of 250, so turbo 3 gives 265;
         // the opponent is fixed at 200.
         float turbo = PlayerPrefs.GetFloat("turbo");
-        ((class_car_AI) ((Component)opponent).gameObject.GetComponent(typeof(class_car_AI))).power = 200;
-        ((class_car) ((Component)player).gameObject.GetComponent(typeof(class_car))).power = (int)((250 + turbo * 5));
+        ((class_car_AI)opponent.gameObject.GetComponent(typeof(class_car_AI))).power = 200;
+        ((class_car)player.gameObject.GetComponent(typeof(class_car))).power = (int)(250 + turbo * 5);
         // The cash key is cleared at the start of every race.
         PlayerPrefs.SetFloat("cash", 0);
         // The style-10 body is only kept while points are at least 20000; otherwise it falls back
@@ -42,12 +42,12 @@ public partial class game : MonoBehaviour
         // instead.
         if (!(PlayerPrefs.GetFloat("style") >= 10))
         {
-            ((Component)((Component)player).gameObject.transform.FindChild("monster_truck_body")).renderer.material.mainTexture = style[(int)PlayerPrefs.GetFloat("style")];
-            ((Component)((Component)player).gameObject.transform.FindChild("monster_truck_body")).renderer.enabled = true;
+            player.transform.FindChild("monster_truck_body").renderer.material.mainTexture = style[(int)PlayerPrefs.GetFloat("style")];
+            player.transform.FindChild("monster_truck_body").renderer.enabled = true;
         }
         else
         {
-            ((Component)((Component)player).gameObject.transform.FindChild("monster_truck_body")).renderer.enabled = false;
+            player.transform.FindChild("monster_truck_body").renderer.enabled = false;
         }
         // Range(0, 9) returns 0 to 8, so the opponent never gets style 9 or 10; the loop rerolls
         // until it differs from the player's style.
@@ -56,7 +56,7 @@ public partial class game : MonoBehaviour
         {
             random = UnityEngine.Random.Range(0, 9);
         }
-        ((Component)((Component)opponent).gameObject.transform.FindChild("monster_truck_bodyAI")).renderer.material.mainTexture = style[random];
+        opponent.transform.FindChild("monster_truck_bodyAI").renderer.material.mainTexture = style[random];
         // Clearing the stored best lap makes each race start without a previous lap time.
         PlayerPrefs.DeleteKey("player_best_lap");
         event_ = PlayerPrefs.GetFloat("event");
@@ -68,29 +68,29 @@ public partial class game : MonoBehaviour
         {
             // Waits frame by frame until the opponent's next waypoint is assigned, since the move
             // needs it.
-            while (!((bool) ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next))
+            while (!opponent.next)
             {
                 yield return new WaitForEndOfFrame();
             }
-            if ((bool) ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.next)
+            if (opponent.next.next)
             {
-                ((Component)opponent).transform.position = ((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.next).transform.position;
-                ((Component)opponent).transform.LookAt(((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.next.next).transform.position);
+                opponent.transform.position = opponent.next.next.transform.position;
+                opponent.transform.LookAt(opponent.next.next.next.transform.position);
             }
         }
-        ((Component)transform.FindChild("sound/readygo")).audio.Play();
-        ((Component)transform.FindChild("ready")).renderer.enabled = true;
-        ((Component)transform.FindChild("go")).renderer.enabled = false;
+        transform.FindChild("sound/readygo").audio.Play();
+        transform.FindChild("ready").renderer.enabled = true;
+        transform.FindChild("go").renderer.enabled = false;
         // The ready sign shows for 2.6 seconds; go is raised only then, and the go sign stays for
         // one more second.
         yield return new WaitForSeconds(2.6f);
-        ((Component)transform.FindChild("ready")).renderer.enabled = false;
-        ((Component)transform.FindChild("go")).renderer.enabled = true;
+        transform.FindChild("ready").renderer.enabled = false;
+        transform.FindChild("go").renderer.enabled = true;
         go = true;
         time_deduct = Time.time;
-        yield return new WaitForSeconds((float)1);
-        ((Component)transform.FindChild("ready")).renderer.enabled = false;
-        ((Component)transform.FindChild("go")).renderer.enabled = false;
+        yield return new WaitForSeconds(1);
+        transform.FindChild("ready").renderer.enabled = false;
+        transform.FindChild("go").renderer.enabled = false;
     }
 
     /// <summary>
@@ -154,11 +154,11 @@ public partial class game : MonoBehaviour
         gui.name = "finish";
         if (win)
         {
-            ((Component)transform.FindChild("sound/youwin")).audio.Play();
+            transform.FindChild("sound/youwin").audio.Play();
         }
         else
         {
-            ((Component)transform.FindChild("sound/tryagain")).audio.Play();
+            transform.FindChild("sound/tryagain").audio.Play();
         }
         if (event_ == 0 && !win)
         {
@@ -180,13 +180,13 @@ public partial class game : MonoBehaviour
     /// </summary>
     public virtual void reSpawn()
     {
-        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous)
+        if (player.previous)
         {
-            ((Component)player).transform.position = ((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous).transform.position;
+            player.transform.position = player.previous.transform.position;
         }
-        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous)
+        if (player.previous)
         {
-            ((Component)player).transform.LookAt(((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).previous.next).transform.position);
+            player.transform.LookAt(player.previous.next.transform.position);
         }
     }
 
@@ -196,11 +196,11 @@ public partial class game : MonoBehaviour
     /// </summary>
     public virtual void reSpawnPlayer()
     {
-        if ((bool) ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next)
+        if (player.next)
         {
-            ((Component)player).transform.position = ((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next.previous.previous).transform.position;
-            ((Component)player).transform.LookAt(((Component)((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next.previous).transform.position);
-            ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next = ((racer) ((Component)player).gameObject.GetComponent(typeof(racer))).next.previous;
+            player.transform.position = player.next.previous.previous.transform.position;
+            player.transform.LookAt(player.next.previous.transform.position);
+            player.next = player.next.previous;
         }
     }
 
@@ -209,11 +209,11 @@ public partial class game : MonoBehaviour
     /// </summary>
     public virtual void reSpawnOpponent()
     {
-        if ((bool) ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next)
+        if (opponent.next)
         {
-            ((Component)opponent).transform.position = ((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.previous.previous).transform.position;
-            ((Component)opponent).transform.LookAt(((Component)((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.previous).transform.position);
-            ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next = ((racer) ((Component)opponent).gameObject.GetComponent(typeof(racer))).next.previous;
+            opponent.transform.position = opponent.next.previous.previous.transform.position;
+            opponent.transform.LookAt(opponent.next.previous.transform.position);
+            opponent.next = opponent.next.previous;
         }
     }
 
@@ -236,10 +236,10 @@ public partial class game : MonoBehaviour
 
     public virtual IEnumerator finish()
     {
-        ((Component)transform.FindChild("sound/waytogo")).audio.Stop();
+        transform.FindChild("sound/waytogo").audio.Stop();
         // Marks the event as closing before the three-second wait and the scene change.
         event_close = true;
-        yield return new WaitForSeconds((float)3);
+        yield return new WaitForSeconds(3);
         // Event 0 is a race and goes to the result scene; every other event goes to the ads scene.
         if (event_ == 0)
         {

@@ -44,8 +44,8 @@ public class garage : MonoBehaviour
         selling = price();
         buying = selling;
         textMoney.guiText.text = "$" + PlayerPrefs.GetFloat("points");
-        ((Component)proceed.transform.FindChild("checkout")).gameObject.SetActive(true);
-        ((Component)proceed.transform.FindChild("reset")).gameObject.SetActive(false);
+        proceed.transform.FindChild("checkout").gameObject.SetActive(true);
+        proceed.transform.FindChild("reset").gameObject.SetActive(false);
     }
 
     public virtual void buy()
@@ -62,14 +62,14 @@ public class garage : MonoBehaviour
         if (PlayerPrefs.GetFloat("points") + selling - buying < 0)
         {
             textMoney.guiText.color = new Color32(255, 0, 0, 255);
-            ((Component)proceed.transform.FindChild("checkout")).gameObject.SetActive(false);
-            ((Component)proceed.transform.FindChild("reset")).gameObject.SetActive(true);
+            proceed.transform.FindChild("checkout").gameObject.SetActive(false);
+            proceed.transform.FindChild("reset").gameObject.SetActive(true);
         }
         else
         {
             textMoney.guiText.color = new Color32(255, 164, 0, 255);
-            ((Component)proceed.transform.FindChild("checkout")).gameObject.SetActive(true);
-            ((Component)proceed.transform.FindChild("reset")).gameObject.SetActive(false);
+            proceed.transform.FindChild("checkout").gameObject.SetActive(true);
+            proceed.transform.FindChild("reset").gameObject.SetActive(false);
             PlayerPrefs.SetFloat("tempHud", sHud);
             PlayerPrefs.SetFloat("tempTurbo", sTurbo);
             PlayerPrefs.SetFloat("tempTurret", sTurret);
@@ -150,7 +150,7 @@ public class garage : MonoBehaviour
             PlayerPrefs.SetFloat("turret", PlayerPrefs.GetFloat("tempTurret"));
         }
         sell();
-        ((Component)audio).audio.time = (float)1;
+        audio.time = 1;
         while (true)
         {
             // The unlock object is shown only while style 10 is chosen and points are below 20000.

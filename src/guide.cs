@@ -13,7 +13,7 @@ public class guide : MonoBehaviour
 
     public virtual void Start()
     {
-        ((Component)this).audio.time = UnityEngine.Random.Range(0, ((Component)this).audio.clip.length);
+        audio.time = UnityEngine.Random.Range(0, audio.clip.length);
         event_ = PlayerPrefs.GetFloat("event");
         event_smash_time = PlayerPrefs.GetFloat("event_smash_time");
         event_chase_time = PlayerPrefs.GetFloat("event_chase_time");

@@ -19,7 +19,7 @@ public class gymkhana : MonoBehaviour
         if (hit)
         {
             Color col;
-            col = ((Component)renderer).renderer.material.GetColor("_TintColor");
+            col = renderer.material.GetColor("_TintColor");
             // Drops alpha by 0.01 each frame, so the object fades over about 100 frames and is
             // then destroyed.
             if (col.a > 0)
@@ -30,7 +30,7 @@ public class gymkhana : MonoBehaviour
             {
                 UnityEngine.Object.Destroy(gameObject);
             }
-            ((Component)renderer).renderer.material.SetColor("_TintColor", col);
+            renderer.material.SetColor("_TintColor", col);
         }
     }
 
@@ -38,10 +38,10 @@ public class gymkhana : MonoBehaviour
     {
         // Only hits by a Player-tagged object faster than 2 count; turning off the collider stops
         // a second score from the same object.
-        if (!(collision.relativeVelocity.magnitude <= 2) && ((Component)collision.transform).gameObject.tag == "Player")
+        if (!(collision.relativeVelocity.magnitude <= 2) && collision.transform.gameObject.tag == "Player")
         {
-            ((Component)renderer).renderer.material.shader = Shader.Find("Particles/Alpha Blended");
-            ((Component)collider).collider.enabled = false;
+            renderer.material.shader = Shader.Find("Particles/Alpha Blended");
+            collider.enabled = false;
             hit = true;
             PlayerPrefs.SetFloat("score", PlayerPrefs.GetFloat("score") + score);
         }

@@ -13,7 +13,7 @@ public class money : MonoBehaviour
         // Pocket starts at the saved total, and GiveMoney raises the saved value right away, so
         // the counter only animates the display.
         pocket = PlayerPrefs.GetFloat("money");
-        ((Component)((Component)transform.parent.FindChild("text_cash")).guiText).guiText.text = "$" + pocket;
+        transform.parent.FindChild("text_cash").guiText.text = "$" + pocket;
         StartCoroutine(counter());
     }
 
@@ -50,7 +50,7 @@ public class money : MonoBehaviour
             {
                 prize -= 1;
                 pocket += 1;
-                ((Component)((Component)transform.parent.FindChild("text_cash")).guiText).guiText.text = "$" + pocket;
+                transform.parent.FindChild("text_cash").guiText.text = "$" + pocket;
             }
             yield return new WaitForSeconds(0.05f);
         }
