@@ -62,8 +62,8 @@ public class class_score : MonoBehaviour
         // Hidden only when dissappear is set and the number equals dissappearOnNo.
         if (dissappearOnNo != number || !dissappear)
         {
-            float ratio = ((float) Screen.width);
-            ratio /= ((float) Screen.height);
+            float ratio = Screen.width;
+            ratio /= Screen.height;
             // Screens wider than 1.4:1 use offsetIphone. For example, 1136x640 is 1.78 and uses
             // it; 1024x768 is 1.33 and uses offsetIpad.
             if (!(ratio <= 1.4f))
@@ -88,22 +88,22 @@ public class class_score : MonoBehaviour
             numberString = "" + number;
             // Digit height is sizePercent of screen height and width is half of that. For example,
             // 640 px at 64 gives digits 409.6 tall and 204.8 wide.
-            numberSize = (((float) Screen.height) * sizePercent) / 100;
-            GUI.depth = ((int)depth);
+            numberSize = Screen.height * sizePercent / 100;
+            GUI.depth = (int)depth;
             if (alignLeft)
             {
                 for (int i = 0; i < numberString.Length; i++)
                 {
-                    GUI.DrawTexture(new Rect((((((float) Screen.width) * offset.x) / 100) + ((numberSize / 2) * i)), (((((float) Screen.height) * offset.y) / 100)), (numberSize / 2), numberSize), numberTexture[Mathf.RoundToInt(Int32.Parse(" " + numberString[i]))]);
+                    GUI.DrawTexture(new Rect(Screen.width * offset.x / 100 + numberSize / 2 * i, Screen.height * offset.y / 100, numberSize / 2, numberSize), numberTexture[Int32.Parse(numberString[i].ToString())]);
                 }
             }
             if (alignRight)
             {
                 // Walks from the last digit, so the rightmost digit's right edge sits at
                 // Screen.width plus offset.x percent of the width.
-                for (int i = numberString.Length - 1; (i) > -1; i--)
+                for (int i = numberString.Length - 1; i > -1; i--)
                 {
-                    GUI.DrawTexture(new Rect((((((float) Screen.width) + ((((float) Screen.width) * offset.x) / 100)) - ((numberSize / 2) * (numberString.Length - i)))), (((((float) Screen.height) * offset.y) / 100)), (numberSize / 2), numberSize), numberTexture[Mathf.RoundToInt(Int32.Parse(" " + numberString[i]))]);
+                    GUI.DrawTexture(new Rect(Screen.width + Screen.width * offset.x / 100 - numberSize / 2 * (numberString.Length - i), Screen.height * offset.y / 100, numberSize / 2, numberSize), numberTexture[Int32.Parse(numberString[i].ToString())]);
                 }
             }
             if (alignCenter)
@@ -113,7 +113,7 @@ public class class_score : MonoBehaviour
                     // The whole string is Length * numberSize / 2 wide and shifts left by half of
                     // that. For example, 3 digits at numberSize 100 start 75 px left of centre
                     // plus offset.
-                    GUI.DrawTexture(new Rect((((((((float) Screen.width) * offset.x) / 100) + (((float) Screen.width) / 2)) + ((numberSize / 2) * i)) - (((numberString.Length * numberSize) / 2) / 2)), (((((float) Screen.height) * offset.y) / 100)), (numberSize / 2), numberSize), numberTexture[Mathf.RoundToInt(Int32.Parse(" " + numberString[i]))]);
+                    GUI.DrawTexture(new Rect(Screen.width * offset.x / 100 + (float)Screen.width / 2 + numberSize / 2 * i - numberString.Length * numberSize / 2 / 2, Screen.height * offset.y / 100, numberSize / 2, numberSize), numberTexture[Int32.Parse(numberString[i].ToString())]);
                 }
             }
         }

@@ -171,6 +171,6 @@ public class class_slider : MonoBehaviour
         p2.z = transform.position.z;
         screenPosP1 = cam.GetComponent<Camera>().WorldToScreenPoint(p1);
         screenPosP2 = cam.GetComponent<Camera>().WorldToScreenPoint(p2);
-        return (((((!(screenPosP1.x >= pos.x) && !(screenPosP2.x <= pos.x)) && !(screenPosP1.y >= pos.y)) && !(screenPosP2.y <= pos.y)) ? 1 : 0)) != 0;
+        return !(screenPosP1.x >= pos.x) && !(screenPosP2.x <= pos.x) && !(screenPosP1.y >= pos.y) && !(screenPosP2.y <= pos.y);
     }
 }

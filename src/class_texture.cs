@@ -101,11 +101,11 @@ public class class_texture : MonoBehaviour
         }
         if (animateBottom)
         {
-            myPos = new Vector2(alignPos + offX, ((float) Screen.height) + height);
+            myPos = new Vector2(alignPos + offX, Screen.height + height);
         }
         if (animateRight)
         {
-            myPos = new Vector2(((float) Screen.width) + width, offY);
+            myPos = new Vector2(Screen.width + width, offY);
         }
         if (animateLeft)
         {
@@ -135,7 +135,7 @@ public class class_texture : MonoBehaviour
         // scaleAni climbs by 0.01 per call to 0.02, falls back to 0, then clears animateScale.
         if (animateScale)
         {
-            if (scaleFlip == true)
+            if (scaleFlip)
             {
                 scaleAni -= 0.01f;
                 if (!(scaleAni > 0))
@@ -153,30 +153,30 @@ public class class_texture : MonoBehaviour
                 }
             }
         }
-        float ratio = ((float) Screen.width);
-        ratio /= ((float) Screen.height);
+        float ratio = Screen.width;
+        ratio /= Screen.height;
         if (!fullscreen)
         {
             // The texture width cancels out, leaving Screen.width * sizePercent / 100. For
             // example, 1136 at 50 gives 568, and a 256x128 texture then gets a height of 284.
-            width = (float) ((int) Screen.width * (((int) GetComponent<GUITexture>().texture.width) * sizePercent / 100) / ((float) GetComponent<GUITexture>().texture.width));
-            height = (float) ((int) ((float) GetComponent<GUITexture>().texture.height) * width / ((float) GetComponent<GUITexture>().texture.width));
+            width = Screen.width * (GetComponent<GUITexture>().texture.width * sizePercent / 100) / GetComponent<GUITexture>().texture.width;
+            height = GetComponent<GUITexture>().texture.height * width / GetComponent<GUITexture>().texture.width;
         }
         else
         {
-            width = (float) (((int) Screen.width));
-            height = (float) (((int) Screen.height));
+            width = Screen.width;
+            height = Screen.height;
         }
         transform.localScale = new Vector3(scaleAni, scaleAni, scaleAni);
         if (!(ratio <= 1.4f))
         {
-            offX = ((float) ((int) Screen.width * offsetIphone.x / 100));
-            offY = ((float) ((int) Screen.height * offsetIphone.y / 100));
+            offX = Screen.width * offsetIphone.x / 100;
+            offY = Screen.height * offsetIphone.y / 100;
         }
         else
         {
-            offX = ((float) ((int) Screen.width * offsetIpad.x / 100));
-            offY = ((float) ((int) Screen.height * offsetIpad.y / 100));
+            offX = Screen.width * offsetIpad.x / 100;
+            offY = Screen.height * offsetIpad.y / 100;
         }
         // alignLeft is checked after alignRight, so it wins if both are set. With neither set, the
         // image is centred.
@@ -190,7 +190,7 @@ public class class_texture : MonoBehaviour
         }
         if (!alignRight && !alignLeft)
         {
-            alignPos = ((float) (((int) Screen.width / 2) - (width / 2)));
+            alignPos = Screen.width / 2 - width / 2;
         }
         if (alignTop)
         {
@@ -198,11 +198,11 @@ public class class_texture : MonoBehaviour
         }
         if (alignBottom)
         {
-            alignPosY = ((float) Screen.height) - height;
+            alignPosY = Screen.height - height;
         }
         if (!alignTop && !alignBottom)
         {
-            alignPosY = ((float) (((int) Screen.height / 2) - (height / 2)));
+            alignPosY = Screen.height / 2 - height / 2;
         }
     }
 
@@ -259,31 +259,31 @@ public class class_texture : MonoBehaviour
                     // Each frame moves 10% of the way to twice its height above the screen. It
                     // counts as hidden within 2% of screen width.
                     myPos = Vector2.Lerp(myPos, new Vector2(alignPos + offX, - height * 2), 0.1f);
-                    if (Vector2.Distance(myPos, new Vector2(alignPos + offX, - height * 2)) < (((float) Screen.width) * 0.02f))
+                    if (Vector2.Distance(myPos, new Vector2(alignPos + offX, - height * 2)) < (Screen.width * 0.02f))
                     {
                         hide = true;
                     }
                 }
                 if (animateBottom)
                 {
-                    myPos = Vector2.Lerp(myPos, new Vector2(((float) (alignPos + offX)), (((float) Screen.height) + ((float) (height * 2)))), 0.1f);
-                    if (Vector2.Distance(myPos, new Vector2(alignPos + offX, ((float) Screen.height) + (height * 2))) < (((float) Screen.width) * 0.02f))
+                    myPos = Vector2.Lerp(myPos, new Vector2(alignPos + offX, Screen.height + height * 2), 0.1f);
+                    if (Vector2.Distance(myPos, new Vector2(alignPos + offX, Screen.height + height * 2)) < (Screen.width * 0.02f))
                     {
                         hide = true;
                     }
                 }
                 if (animateRight)
                 {
-                    myPos = Vector2.Lerp(myPos, new Vector2(((float) Screen.width) + (width * 2), ((float) (offY + alignPosY))), 0.1f);
-                    if (Vector2.Distance(myPos, new Vector2(((float) Screen.width) + (width * 2), offY + alignPosY)) < (((float) Screen.width) * 0.02f))
+                    myPos = Vector2.Lerp(myPos, new Vector2(Screen.width + width * 2, offY + alignPosY), 0.1f);
+                    if (Vector2.Distance(myPos, new Vector2(Screen.width + width * 2, offY + alignPosY)) < (Screen.width * 0.02f))
                     {
                         hide = true;
                     }
                 }
                 if (animateLeft)
                 {
-                    myPos = Vector2.Lerp(myPos, new Vector2(-width * 2, (float) (offY + alignPosY)), 0.1f);
-                    if (Vector2.Distance(myPos, new Vector2(-width * 2, offY + alignPosY)) < (((float) Screen.width) * 0.02f))
+                    myPos = Vector2.Lerp(myPos, new Vector2(-width * 2, offY + alignPosY), 0.1f);
+                    if (Vector2.Distance(myPos, new Vector2(-width * 2, offY + alignPosY)) < (Screen.width * 0.02f))
                     {
                         hide = true;
                     }
@@ -334,23 +334,23 @@ public class class_texture : MonoBehaviour
                 // halves the remaining distance every frame.
                 if (animateRight || animateLeft)
                 {
-                    myPos = new Vector2(myPos.x, ((float) (alignPosY + offY)));
+                    myPos = new Vector2(myPos.x, alignPosY + offY);
                 }
                 if (animateTop || animateBottom)
                 {
-                    myPos = new Vector2(((float) (alignPos + offX)), myPos.y);
+                    myPos = new Vector2(alignPos + offX, myPos.y);
                 }
                 myPos = Vector2.Lerp(myPos, new Vector2(offX + alignPos, offY + alignPosY), 0.5f);
             }
             else
             {
-                myPos = new Vector2(((float) (alignPos + offX)), (((float) (alignPosY + offY))));
+                myPos = new Vector2(alignPos + offX, alignPosY + offY);
             }
         }
         // Anchors the GUITexture at the top-left of the viewport. pixelInset y therefore runs
         // upward from there, so a top-based y becomes -y - height. For example, y 100 and height
         // 50 give inset y -150.
-        transform.localPosition = new Vector3(((float)0), ((float)1), depth);
+        transform.localPosition = new Vector3(0, 1, depth);
         if (mirror)
         {
             // A negative width flips the image. Shifting x by width keeps it covering the same
@@ -371,12 +371,9 @@ public class class_texture : MonoBehaviour
             {
                 GetComponent<GUITexture>().texture = dynamicNormal;
             }
-            int i = 0;
-            Touch[] touches = Input.touches;
-            int length = touches.Length;
-            for (; i < length; i++)
+            foreach (Touch touch in Input.touches)
             {
-                if (ButtonTouch(touches[i].position, myPos.x + mySin, myPos.y, width, height))
+                if (ButtonTouch(touch.position, myPos.x + mySin, myPos.y, width, height))
                 {
                     press = true;
                     if (@dynamic && GetComponent<GUITexture>().texture == dynamicNormal)
@@ -395,11 +392,6 @@ public class class_texture : MonoBehaviour
                 aniClick = 1;
                 animateScale = true;
                 down = true;
-                if (clickPause)
-                {
-                    Time.timeScale = 0;
-                }
-                aniClick = 1;
                 if (clickPause)
                 {
                     Time.timeScale = 0;
@@ -458,7 +450,7 @@ public class class_texture : MonoBehaviour
         {
             aniClick += 0.05f;
         }
-        if (Vector2.Distance(myPos, new Vector2(alignPos + offX, alignPosY + offY)) < (((float) Screen.width) * 0.02f) && !reachPos)
+        if (Vector2.Distance(myPos, new Vector2(alignPos + offX, alignPosY + offY)) < (Screen.width * 0.02f) && !reachPos)
         {
             reachPos = true;
         }
@@ -468,6 +460,6 @@ public class class_texture : MonoBehaviour
     {
         // Touch y counts from the bottom, so Screen.height - pos.y turns it into a top-based y.
         // For example, with a height of 640, y 500 becomes 140. Edges do not count.
-        return ((((((!(pos.x <= x) && !(pos.x >= x + width))) && !(Screen.height - pos.y <= y) && !(((float) Screen.height) - pos.y >= y + height))) ? 1 : 0)) != 0;
+        return !(pos.x <= x) && !(pos.x >= x + width) && !(Screen.height - pos.y <= y) && !(Screen.height - pos.y >= y + height);
     }
 }
