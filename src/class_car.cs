@@ -77,21 +77,20 @@ wheelrr.steerAngle = steer * 2 * turning / 2;
 wheelrl.steerAngle = steer * 2 * turning / 2;
 }
 touchBool = false;
-for (int i = 0, i_max = Input.touches.Length; i < i_max; i++) {
-Touch ict = Input.touches[i];
-if (ict.phase != TouchPhase.Ended && ict.phase != TouchPhase.Canceled) {
+foreach (Touch touch in Input.touches) {
+if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) {
 // With a hand value of 50 or less, the pedals are on the left (forward 0–20%, reverse 20–40% of
 // width) and steering is on the right (60–80%, 80–100%). Otherwise the layout is mirrored.
 if (hand <= 50) {
-if (Button(ict.position, 0, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
+if (Button(touch.position, 0, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
 wheelrr.motorTorque = speed;
 wheelrl.motorTorque = speed;
 }
-if (Button(ict.position, Screen.width * 0.2f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
+if (Button(touch.position, Screen.width * 0.2f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
 wheelrr.motorTorque = -speed;
 wheelrl.motorTorque = -speed;
 }
-if (Button(ict.position, Screen.width * 0.6f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
+if (Button(touch.position, Screen.width * 0.6f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
 wheelfr.steerAngle = touchSteer * -turning;
 wheelfl.steerAngle = touchSteer * -turning;
 wheelrr.steerAngle = touchSteer * turning / 2;
@@ -103,7 +102,7 @@ touchSteer += 0.05f;
 }
 touchBool = true;
 }
-if (Button(ict.position, Screen.width * 0.8f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
+if (Button(touch.position, Screen.width * 0.8f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
 wheelfr.steerAngle = touchSteer * turning;
 wheelfl.steerAngle = touchSteer * turning;
 wheelrr.steerAngle = touchSteer * -turning / 2;
@@ -115,15 +114,15 @@ touchBool = true;
 }
 }
 else {
-if (Button(ict.position, Screen.width * 0.8f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
+if (Button(touch.position, Screen.width * 0.8f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
 wheelrr.motorTorque = speed;
 wheelrl.motorTorque = speed;
 }
-if (Button(ict.position, Screen.width * 0.6f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
+if (Button(touch.position, Screen.width * 0.6f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f)) {
 wheelrr.motorTorque = -speed;
 wheelrl.motorTorque = -speed;
 }
-if (Button(ict.position, 0, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
+if (Button(touch.position, 0, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
 wheelfr.steerAngle = touchSteer * -turning;
 wheelfl.steerAngle = touchSteer * -turning;
 wheelrr.steerAngle = touchSteer * turning / 2;
@@ -133,7 +132,7 @@ touchSteer += 0.05f;
 }
 touchBool = true;
 }
-if (Button(ict.position, Screen.width * 0.2f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
+if (Button(touch.position, Screen.width * 0.2f, Screen.height * 0.7f, Screen.width * 0.2f, Screen.height * 0.3f) && tiltEnable != 2) {
 wheelfr.steerAngle = touchSteer * turning;
 wheelfl.steerAngle = touchSteer * turning;
 wheelrr.steerAngle = touchSteer * -turning / 2;
@@ -192,15 +191,15 @@ UpdateWheelHeight(tyrerl, wheelrl);
 // Skid smoke starts only while the rear-right wheel touches ground. If that wheel is airborne,
 // emission keeps its previous state.
 if (wheelrr.rpm > 100 && (wheelfr.steerAngle > 10 || wheelfr.steerAngle < -10)) {
-WheelHit ihit = new WheelHit();
-if (wheelrr.GetGroundHit(out ihit)) {
-((ParticleSystem)this.transform.FindChild("TyreRearLeft").particleSystem).enableEmission = true;
-((ParticleSystem)this.transform.FindChild("TyreRearRight").particleSystem).enableEmission = true;
+WheelHit skidHit = new WheelHit();
+if (wheelrr.GetGroundHit(out skidHit)) {
+this.transform.FindChild("TyreRearLeft").particleSystem.enableEmission = true;
+this.transform.FindChild("TyreRearRight").particleSystem.enableEmission = true;
 }
 }
 else {
-((ParticleSystem)this.transform.FindChild("TyreRearLeft").particleSystem).enableEmission = false;
-((ParticleSystem)this.transform.FindChild("TyreRearRight").particleSystem).enableEmission = false;
+this.transform.FindChild("TyreRearLeft").particleSystem.enableEmission = false;
+this.transform.FindChild("TyreRearRight").particleSystem.enableEmission = false;
 }
 // This caps top speed: forward torque is cut once both rear wheels pass the power rpm. Reverse is
 // capped at -100 rpm.
@@ -228,7 +227,6 @@ public virtual void  OnCollisionEnter (Collision collision){
 /// frame at 60 fps). Airborne tyres ease to a local height of -suspensionDistance/20.
 /// </summary>
 public virtual void  UpdateWheelHeight (Transform wheelTransform, WheelCollider collider){
-float wheelHeight = 0;
 Vector3 pos = new Vector3();
 WheelHit hit = new WheelHit();
 

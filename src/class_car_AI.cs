@@ -55,16 +55,16 @@ audio.volume = 1;
 }
 Vector3 hitVec = new Vector3();
 Vector3 forVec = new Vector3();
-float dotVec;
+float angle;
 // Breaking holds the largest recent angle to the next waypoint and decays by 1 per frame. The
 // speed cap is power minus breaking, so a 90° corner with power 150 limits the car to 60 rpm,
 // recovering over 90 frames.
 if (((racer)this.transform.GetComponent(typeof(racer))).next) {
 hitVec = ((racer)this.transform.GetComponent(typeof(racer))).next.transform.position - this.transform.position;
 forVec = this.transform.forward;
-dotVec = Vector3.Angle(hitVec, forVec);
-if (dotVec > breaking) {
-breaking = dotVec;
+angle = Vector3.Angle(hitVec, forVec);
+if (angle > breaking) {
+breaking = angle;
 }
 }
 if (breaking > 0) {
@@ -131,7 +131,6 @@ wheelrl.motorTorque = 0;
 }
 }
 public virtual void  UpdateWheelHeight (Transform wheelTransform, WheelCollider collider){
-float wheelHeight = 0;
 Vector3 pos = new Vector3();
 WheelHit hit = new WheelHit();
 
