@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Fits the purchased upgrade prefabs as children of this object. The arrays resource, resourceId
@@ -36,7 +35,7 @@ public class class_upgrade : MonoBehaviour
 	public virtual void install()
 	{
 		int i = 0;
-		while (i < Extensions.get_length(this.resource))
+		while (i < this.resource.Length)
 		{
 			// A key that was never saved reads as 0, so an entry with resourceId 0 is fitted even
 			// if nothing was bought.
@@ -45,24 +44,24 @@ public class class_upgrade : MonoBehaviour
 				// Instantiate adds "(Clone)" to the name. With resource "wheel" and id 2, the
 				// child checked for is "wheel2(Clone)". This check stops a second copy when
 				// install runs again.
-				if (!((UnityEngine.Object)this.transform.FindChild(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]), "(Clone)"))))
+				if (!this.transform.FindChild(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]), "(Clone)")))
 				{
 					// If resourceName has any entries, it must be at least as long as resource.
-					if (((Array)this.resourceName).Length != 0)
+					if (this.resourceName.Length != 0)
 					{
-						this.part = this.load(RuntimeServices.Coerce(this.resourceName[i], typeof(object)));
+						this.part = this.load(this.resourceName[i]);
 					}
 					else
 					{
-						this.part = this.load(RuntimeServices.Coerce(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]), typeof(object)));
+						this.part = this.load(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]));
 					}
 				}
 			}
-			else if ((bool)(UnityEngine.Object)this.transform.FindChild(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]), "(Clone)")))
+			else if (this.transform.FindChild(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]), "(Clone)")))
 			{
 				// The stored purchase no longer matches this id, so the fitted copy is removed. A
 				// new purchase swaps the part.
-				UnityEngine.Object.Destroy(((Component)this.transform.FindChild(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]), "(Clone)"))).gameObject);
+				UnityEngine.Object.Destroy(this.transform.FindChild(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.resource[i], this.resourceId[i]), "(Clone)")).gameObject);
 			}
 			i++;
 		}
@@ -80,14 +79,14 @@ public class class_upgrade : MonoBehaviour
 		{
 			obj2 = RuntimeServices.Coerce(obj2, typeof(string));
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)(GameObject)UnityEngine.Resources.Load((string)obj2, typeof(GameObject)));
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load((string)obj2, typeof(GameObject)));
 		gameObject.transform.parent = this.gameObject.transform;
 		// Only the parent's x scale is applied, so this assumes the parent is scaled evenly on all
 		// axes.
 		gameObject.transform.localScale = gameObject.transform.localScale * gameObject.transform.parent.transform.localScale.x;
 		gameObject.transform.localRotation = Quaternion.identity;
 		gameObject.transform.localPosition = Vector3.zero;
-		return (class_upgrade_part)(UnityEngine.Object)gameObject.GetComponent(typeof(class_upgrade_part));
+		return (class_upgrade_part)gameObject.GetComponent(typeof(class_upgrade_part));
 	}
 	
 	public virtual void Main()

@@ -1,7 +1,6 @@
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class endgame : MonoBehaviour
@@ -11,7 +10,7 @@ public class endgame : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        (( (TextMesh) GetComponent(typeof(TextMesh))) ).text = RuntimeServices.op_Addition("received cash $", PlayerPrefs.GetFloat("cash"));
+        ((TextMesh)GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("received cash $", PlayerPrefs.GetFloat("cash"));
     }
 
     public virtual void Update()

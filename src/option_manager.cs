@@ -35,13 +35,13 @@ public class option_manager : MonoBehaviour
 			{
 				if ((PlayerPrefs.GetFloat("iad") != 0) && (PlayerPrefs.GetFloat("iad_loaded") != 0))
 				{
-					(( gameObject.GetComponent(typeof(class_texture)) as class_texture )).offsetIphone.y = -8;
-					(( gameObject.GetComponent(typeof(class_texture)) as class_texture)).offsetIpad.y = -8;
+					(gameObject.GetComponent(typeof(class_texture)) as class_texture).offsetIphone.y = -8;
+					(gameObject.GetComponent(typeof(class_texture)) as class_texture).offsetIpad.y = -8;
 				}
 				else
 				{
-					(( gameObject.GetComponent(typeof(class_texture)) as class_texture)).offsetIphone.y = 0;
-					(( gameObject.GetComponent(typeof(class_texture)) as class_texture)).offsetIpad.y = 0;
+					(gameObject.GetComponent(typeof(class_texture)) as class_texture).offsetIphone.y = 0;
+					(gameObject.GetComponent(typeof(class_texture)) as class_texture).offsetIpad.y = 0;
 				}
 			}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class shoot : MonoBehaviour
@@ -37,7 +36,7 @@ public class shoot : MonoBehaviour
                 // forward and under 100 units away.
                 if (!(angle >= 20.0f) && !(dist >= 100)) {
                     var clone = (Transform) Instantiate(transform.FindChild("shell"), new Vector3(0, 0, 0), Quaternion.identity);
-                    (( (bullet) clone.gameObject.GetComponent(typeof(bullet))) ).enable = true;
+                    ((bullet)clone.gameObject.GetComponent(typeof(bullet))).enable = true;
                     clone.parent = transform;
                     clone.transform.localPosition = Vector3.zero;
                     clone.transform.localRotation = Quaternion.identity;

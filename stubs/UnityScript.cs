@@ -1,5 +1,5 @@
-// Stand-in for the engine's script runtimes (not the engine): the UnityScript and Boo helpers the
-// scripts call, and the UI Text component.
+// Stand-in for the engine's script runtimes (not the engine): the Boo helpers the scripts call,
+// and the UI Text component.
 using System;
 using System.Globalization;
 
@@ -17,14 +17,6 @@ namespace Boo.Lang.Runtime
             if (toType == typeof(string)) return Convert.ToString(value, CultureInfo.InvariantCulture);
             return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
         }
-    }
-}
-
-namespace UnityScript.Lang
-{
-    public static class Extensions
-    {
-        public static int get_length(Array a) => a.Length;
     }
 }
 
