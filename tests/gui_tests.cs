@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 17 to 21: buttons, GUI images, texts, screen and camera, and the scene's small animations.
+// Buttons, GUI images, texts, screen and camera, and the scene's small animations.
 // On the 1136x640 screen the MainCamera maps a world unit to 64 pixels around (568, 320).
 public class gui_tests : scene
 {

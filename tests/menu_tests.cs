@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10 to 16: the tournament, the event screen, the garage, the money counter, the car's look
+// The tournament, the event screen, the garage, the money counter, the car's look
 // and parts, the menu and the options.
 public class menu_tests : scene
 {

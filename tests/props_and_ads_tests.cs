@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 9 (smash props) and job 22 (the ad banner).
+// Smash props and the ad banner.
 public class props_and_ads_tests : scene
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 6: the race clock and the end of a race, a smash and a chase, through game as the scene
+// The race clock and the end of a race, a smash and a chase, through game as the scene
 // joins it, with the example's race and its physics.
 public class race_end_tests : scene
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 5, 7 and 8: the race, on the example's race scene without its physics, so that each
+// The race, on the example's race scene without its physics, so that each
 // test sets wheel rpm, positions and triggers itself.
 public class race_tests : scene
 {

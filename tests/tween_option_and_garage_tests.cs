@@ -1,9 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-// What the build issue added: class_tween through class_button, optionResponse through game.Start,
-// and a job run end to end through Start coroutines, WaitForSeconds and SendMessage.
-public class build_tests : scene
+// Tweens shown and hidden by a button click, the saved options applied as a race starts, and a
+// garage purchase run end to end through Start coroutines, WaitForSeconds and SendMessage.
+public class tween_option_and_garage_tests : scene
 {
     [Fact]
     public void a_button_click_shows_and_hides_tweens_and_stops_its_own()
