@@ -8,7 +8,7 @@ public class presentation : MonoBehaviour
 
 	public bool exhaust;
 	public bool tyre;
-	private Transform temp;
+	private Transform parent;
 	private float[] sample;
 
 	private float val;
@@ -19,14 +19,14 @@ public class presentation : MonoBehaviour
 
 	public virtual void Start()
 	{
-		temp = transform.parent;
+		parent = transform.parent;
 		sample = new float[64];
 	}
 	
 	public virtual void Update()
 	{
 	 // Fills the 64 bins from the parent's audio source, so the parent needs an AudioSource.
-	 temp.audio.GetSpectrumData(sample, 0, FFTWindow.BlackmanHarris);
+	 parent.audio.GetSpectrumData(sample, 0, FFTWindow.BlackmanHarris);
 	 // Smoothing the sum of bins 1 to 3 keeps tyre spin from jittering with every beat.
 	 val = Mathf.Lerp(val,sample[1]+sample[2]+sample[3],Time.deltaTime*5);
 	

@@ -48,18 +48,18 @@ public class result : MonoBehaviour {
         {
             RandomParticipant();
         }
-        PlayerPrefs.SetInt("race",(PlayerPrefs.GetInt("race") + 1));
-        if ((PlayerPrefs.GetInt("race") >= 4)) {
+        PlayerPrefs.SetInt("race",PlayerPrefs.GetInt("race") + 1);
+        if (PlayerPrefs.GetInt("race") >= 4) {
             info.text = "end of race";
         }
         else {
-            if ((PlayerPrefs.GetInt("race") == 1)) {
+            if (PlayerPrefs.GetInt("race") == 1) {
                 info.text = "quarter final";
             }
-            if ((PlayerPrefs.GetInt("race") == 2)) {
+            if (PlayerPrefs.GetInt("race") == 2) {
                 info.text = "semi final";
             }
-            if ((PlayerPrefs.GetInt("race") == 3)) {
+            if (PlayerPrefs.GetInt("race") == 3) {
                 info.text = "final";
             }
         }
@@ -116,7 +116,7 @@ public class result : MonoBehaviour {
     public virtual void Register_name() {
         // Each bracket row is shown only once the round feeding it has been settled, so an earlier
         // round never shows stale names.
-        if ((PlayerPrefs.GetInt("race") > 0)) {
+        if (PlayerPrefs.GetInt("race") > 0) {
             ((TextMesh)this.transform.FindChild("1").GetComponent(typeof(TextMesh))).text = racer_name[1];
             ((TextMesh)this.transform.FindChild("2").GetComponent(typeof(TextMesh))).text = racer_name[2];
             ((TextMesh)this.transform.FindChild("3").GetComponent(typeof(TextMesh))).text = racer_name[3];
@@ -126,26 +126,26 @@ public class result : MonoBehaviour {
             ((TextMesh)this.transform.FindChild("7").GetComponent(typeof(TextMesh))).text = racer_name[7];
             ((TextMesh)this.transform.FindChild("8").GetComponent(typeof(TextMesh))).text = racer_name[8];
         }
-        if ((PlayerPrefs.GetInt("race") > 1)) {
+        if (PlayerPrefs.GetInt("race") > 1) {
             ((TextMesh)this.transform.FindChild("quarter1").GetComponent(typeof(TextMesh))).text = racer_name[PlayerPrefs.GetInt("quarter1")];
             ((TextMesh)this.transform.FindChild("quarter2").GetComponent(typeof(TextMesh))).text = racer_name[PlayerPrefs.GetInt("quarter2")];
             ((TextMesh)this.transform.FindChild("quarter3").GetComponent(typeof(TextMesh))).text = racer_name[PlayerPrefs.GetInt("quarter3")];
             ((TextMesh)this.transform.FindChild("quarter4").GetComponent(typeof(TextMesh))).text = racer_name[PlayerPrefs.GetInt("quarter4")];
         }
-        if ((PlayerPrefs.GetInt("race") > 2)) {
+        if (PlayerPrefs.GetInt("race") > 2) {
             ((TextMesh)this.transform.FindChild("semi1").GetComponent(typeof(TextMesh))).text = racer_name[PlayerPrefs.GetInt("semi1")];
             ((TextMesh)this.transform.FindChild("semi2").GetComponent(typeof(TextMesh))).text = racer_name[PlayerPrefs.GetInt("semi2")];
         }
-        if ((PlayerPrefs.GetInt("race") > 3)) {
+        if (PlayerPrefs.GetInt("race") > 3) {
             ((TextMesh)this.transform.FindChild("winner").GetComponent(typeof(TextMesh))).text = racer_name[PlayerPrefs.GetInt("winner")];
         }
     }
     public virtual void Race_result() {
         // Quarter pairs are slots 1–2, 3–4, 5–6 and 7–8. A value above 0.5 gives the lower slot
         // the win.
-        if ((PlayerPrefs.GetInt("race") == 2)) {
+        if (PlayerPrefs.GetInt("race") == 2) {
             // While not game over, the player (slot 1) always wins the quarter final.
-            if ((PlayerPrefs.GetInt("gameover") == 0)) {
+            if (PlayerPrefs.GetInt("gameover") == 0) {
                 PlayerPrefs.SetInt("quarter1",1);
             }
             else {
@@ -170,15 +170,14 @@ public class result : MonoBehaviour {
                 PlayerPrefs.SetInt("quarter4",8);
             }
         }
-        if ((PlayerPrefs.GetInt("race") == 3)) {
-            if ((PlayerPrefs.GetInt("gameover") == 0)) {
+        if (PlayerPrefs.GetInt("race") == 3) {
+            if (PlayerPrefs.GetInt("gameover") == 0) {
                 PlayerPrefs.SetInt("semi1",1);
             }
             else {
                 // Once game over, the player can never take semi1. If quarter1 holds slot 1,
                 // quarter2's winner goes through.
-                if ((!(Random.value <= 0.5f) 
-                            && (PlayerPrefs.GetInt("quarter1") != 1))) {
+                if (!(Random.value <= 0.5f) && PlayerPrefs.GetInt("quarter1") != 1) {
                     PlayerPrefs.SetInt("semi1",PlayerPrefs.GetInt("quarter1"));
                 }
                 else {
@@ -192,17 +191,17 @@ public class result : MonoBehaviour {
                 PlayerPrefs.SetInt("semi2",PlayerPrefs.GetInt("quarter4"));
             }
         }
-        if ((PlayerPrefs.GetInt("race") == 4)) {
-            if ((PlayerPrefs.GetInt("gameover") == 0)) {
+        if (PlayerPrefs.GetInt("race") == 4) {
+            if (PlayerPrefs.GetInt("gameover") == 0) {
                 // Slot 1 means the player won the final. Only this branch pays out and marks the
                 // map's event with 2.
                 PlayerPrefs.SetInt("winner",1);
-                info.text = ("winner +" + PlayerPrefs.GetFloat("point_race") + "pts");
+                info.text = "winner +" + PlayerPrefs.GetFloat("point_race") + "pts";
                 PlayerPrefs.SetFloat("cash",PlayerPrefs.GetFloat("point_race"));
-                PlayerPrefs.SetFloat("points",(PlayerPrefs.GetFloat("points") + PlayerPrefs.GetFloat("point_race")));
-                PlayerPrefs.SetFloat((PlayerPrefs.GetString("map") + "_event_race"),2);
+                PlayerPrefs.SetFloat("points",PlayerPrefs.GetFloat("points") + PlayerPrefs.GetFloat("point_race"));
+                PlayerPrefs.SetFloat(PlayerPrefs.GetString("map") + "_event_race",2);
             }
-            else if ((PlayerPrefs.GetInt("semi1") == 1)) {
+            else if (PlayerPrefs.GetInt("semi1") == 1) {
                 PlayerPrefs.SetInt("winner",PlayerPrefs.GetInt("semi2"));
             }
             else if (!(Random.value <= 0.5f)) {
@@ -218,7 +217,7 @@ public class result : MonoBehaviour {
     public virtual void OnResult() {
         // Clear runs on the way out, so the next visit to this scene starts a new tournament from
         // round 0.
-        if ((PlayerPrefs.GetInt("race") >= 4)) {
+        if (PlayerPrefs.GetInt("race") >= 4) {
             Application.LoadLevel("ads");
             Clear();
         }
